@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class UIErrorMessage : MonoBehaviour {
+    public UILabel description;
+
+    public UIAnimationZoom zoomAnimation;
+
+    private const float DURATION_TIME = 1.2f;
+
+    private float timeFlag;
+    private bool zoomInFlag;
+    private bool zoomOutFlag;
+
+    public void Show(string message) {
+        description.text = message;
+        NGUITools.SetActive(gameObject, true);
+        zoomInFlag  = true;
+        zoomOutFlag = false;
+        zoomAnimation.direction = UIAnimationZoom.ZoomDirection.In;
+        zoomAnimation.Reset();
+    }
+
+    public bool IsValid() {
+        return !gameObject.active;
+    }
+
+    public bool IsShowedUp() {
+        return !zoomInFlag;
+    }
+
+    public void Hide() {
+        NGUITools.SetActive(gameObject, false);
+    }
+
+    private void Update() {
+        if (zoomInFlag) {
+            if (zoomAnimation.Update()) {
+                zoomInFlag = false;
+                timeFlag     = MonoInstance<TimeManager>.instance.realtime;
+            }
+            return;
+        }
+
+        if (!zoomInFlag && !zoomOutFlag && MonoInstance<TimeManager>.instance.realtime - timeFlag > DURATION_TIME) {
+            zoomOutFlag = true;
+            zoomAnimation.direction = UIAnimationZoom.ZoomDirection.Out;
+            zoomAnimation.Reset();
+        }
+
+        if (zoomOutFlag && zoomAnimation.Update()) {
+            zoomOutFlag = false;
+            Hide();
+        }
+    }
+}
