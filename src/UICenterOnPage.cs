@@ -89,11 +89,13 @@ public class UICenterOnPage : MonoBehaviour {
             Vector2 totalDelta = UICamera.currentTouch.totalDelta;
             if (totalDelta.x > nextPageThreshold) {
                 if (centeredChildIndex > 0) {
-                    centeredChild = mChildObjectList[centeredChildIndex - 1].transform;
+                    centeredChildIndex -= itemsPerPage;
+                    centeredChild = mChildObjectList[centeredChildIndex].transform;
                 }
             }
-            else if (totalDelta.x < -nextPageThreshold && centeredChildIndex < (mChildObjectList.Length - 1)) {
-                centeredChild = mChildObjectList[centeredChildIndex + 1].transform;
+            else if (totalDelta.x < -nextPageThreshold && centeredChildIndex + itemsPerPage < mChildObjectList.Length) {
+                centeredChildIndex += itemsPerPage;
+                centeredChild = mChildObjectList[centeredChildIndex].transform;
             }
         }
 

@@ -132,4 +132,3 @@ public class UIInAppPurchase : MonoBehaviour {
     }
 }
 
-public delegate void PurchaseCallBack();

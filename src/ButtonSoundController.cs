@@ -1,0 +1,10 @@
+/// <summary>
+/// Sounds the button click.
+/// </summary>
+public class ButtonSoundController : MonoInstance<ButtonSoundController>
+{
+    public void Play()
+    {
+        MonoInstance<AudioManager>.instance.PlayButtonSound();
+    }
+}
