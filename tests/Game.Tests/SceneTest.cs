@@ -39,6 +39,23 @@ public abstract class SceneTest
         for (int i = 0; i < count; i++) Engine.RunFrame(step);
     }
 
+    /// <summary>What the action logs.</summary>
+    protected static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected static World NewWorld()
     {
         World world = Make<World>("World");
