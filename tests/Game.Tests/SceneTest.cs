@@ -15,6 +15,7 @@ public abstract class SceneTest
     protected SceneTest()
     {
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", dataPath);
+        Directory.CreateDirectory(dataPath);
         Engine.NewScene();
         new GameObject("TimeManager").AddComponent<TimeManager>();
     }
