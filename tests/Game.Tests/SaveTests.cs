@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +9,6 @@ public class SaveTests : SceneTest
     public SaveTests()
     {
         GlobalDataFile.Init();
-    }
-
-    static void Load()
-    {
-        typeof(GlobalDataFile).GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
     }
 
     static void SetProgress(int value)
@@ -36,7 +30,7 @@ public class SaveTests : SceneTest
         SetProgress(123);
         GlobalDataFile.SaveData();
         SetProgress(0);
-        Load();
+        LoadSavedProgress();
         Assert.Equal(123, GlobalData.coins);
         Assert.Equal(246, GlobalData.gems);
         Assert.True(GlobalData.isAdFree);
@@ -57,11 +51,11 @@ public class SaveTests : SceneTest
         byte[] whole = File.ReadAllBytes(path);
         SetProgress(5);
         File.WriteAllBytes(path, whole[..(whole.Length / 2)]);
-        Load();
+        LoadSavedProgress();
         File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
-        Load();
+        LoadSavedProgress();
         File.Delete(path);
-        Load();
+        LoadSavedProgress();
         Assert.Equal(5, GlobalData.coins);
         Assert.Equal(5, am.GetKillCount((int)AnimalType.wolf));
     }
@@ -154,7 +148,7 @@ public class SaveTests : SceneTest
         Assert.Equal(1, am.achievementArray[0].Level);
         Assert.Equal("Defeat 50 wolves", screen.achievementEntrys[0].description.text);
         SetProgress(0);
-        Load();
+        LoadSavedProgress();
         Assert.Equal(100, GlobalData.coins);
         Assert.Equal(1, am.achievementArray[0].Level);
     }

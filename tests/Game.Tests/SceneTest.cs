@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,12 @@ public abstract class SceneTest
             Console.SetOut(console);
         }
         return output.ToString();
+    }
+
+    /// <summary>Loads the saved progress again, as GlobalDataFile.Init does once.</summary>
+    protected static void LoadSavedProgress()
+    {
+        typeof(GlobalDataFile).GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
     }
 
     protected static World NewWorld()
