@@ -15,9 +15,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        Android,
-        IPhonePlayer,
-        WindowsEditor
+        Android
     }
 
     public static class Application

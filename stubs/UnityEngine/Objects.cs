@@ -27,11 +27,6 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate<Object>(original);
-        }
-
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
             GameObject copy = new GameObject(source.name + "(Clone)");
