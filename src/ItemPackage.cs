@@ -11,6 +11,10 @@ public class ItemPackage
     {
         currentCapacity = capacity;
         itemEntrys = new ItemPackageEntry[capacity];
+        for (int i = 0; i < capacity; i++)
+        {
+            itemEntrys[i] = new ItemPackageEntry();
+        }
     }
 
     public ItemPackageEntry GetItemPackageEntry(int index)

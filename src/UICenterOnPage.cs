@@ -65,6 +65,7 @@ public class UICenterOnPage : MonoBehaviour {
         float   minDistance    = float.MaxValue;
         Transform centeredChild = null;
         int centeredChildIndex  = 0;
+        int lastPageIndex       = 0;
 
         for (int i = 0; i < mChildObjectList.Length; i++) {
             if (i > 0 && !mChildObjectList[i - 1].active) {
@@ -72,6 +73,7 @@ public class UICenterOnPage : MonoBehaviour {
             }
 
             if (i % itemsPerPage != 0) continue;
+            lastPageIndex = i;
 
             Transform t       = mChildObjectList[i].transform;
             float     sqrDist = Vector3.SqrMagnitude(t.position - pickingPoint);
@@ -93,7 +95,7 @@ public class UICenterOnPage : MonoBehaviour {
                     centeredChild = mChildObjectList[centeredChildIndex].transform;
                 }
             }
-            else if (totalDelta.x < -nextPageThreshold && centeredChildIndex + itemsPerPage < mChildObjectList.Length) {
+            else if (totalDelta.x < -nextPageThreshold && centeredChildIndex < lastPageIndex) {
                 centeredChildIndex += itemsPerPage;
                 centeredChild = mChildObjectList[centeredChildIndex].transform;
             }

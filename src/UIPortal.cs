@@ -9,8 +9,8 @@ public class UIPortal : MonoBehaviour
     public int currentSelect = -1;
 
     /// <summary>
-    /// An active entry becomes the selected one and every entry is shown again; an inactive one
-    /// changes nothing.
+    /// An active entry becomes the selected one and every shown entry is drawn again; a hidden one
+    /// stays hidden, and an inactive one changes nothing.
     /// </summary>
     public void SetSelect(UIPortalEntry entry)
     {
@@ -22,7 +22,10 @@ public class UIPortal : MonoBehaviour
         for (int i = 0; i < portalEntrys.Length; i++)
         {
             UIPortalEntry e = portalEntrys[i];
-            e.ResetPortal(e.index, e.portalName.text, e.isActived, e == entry);
+            if (e.gameObject.active)
+            {
+                e.ResetPortal(e.index, e.portalName.text, e.isActived, e == entry);
+            }
         }
     }
 }

@@ -25,7 +25,6 @@ public class InventoryTests : SceneTest
         Put(world.itemPackage, 3, 300, 1, 60);
         Put(chestItems, 0, 4, 5, 0);
         Put(chestItems, 1, 300, 1, 30);
-        chestItems.itemEntrys[2] = new ItemPackageEntry();
     }
 
     /// <summary>The grids' slot prefab; the shop's has its select event on the button.</summary>
@@ -122,6 +121,12 @@ public class InventoryTests : SceneTest
         Assert.Equal(-1, chest.uiChestPlayerPackage.currentSelect);
         Assert.False(mine[0].imgSelected.enabled);
         Assert.True(chunk.isBlockDirty);
+
+        // A new package's free slot is an empty entry that takes an item.
+        Click(mine[1]);
+        Click(theirs[2]);
+        Assert.Equal(300, world.itemPackage.itemEntrys[2].id);
+        Assert.Equal(-1, chestItems.itemEntrys[1].id);
 
         Click(theirs[1]);
         Click(theirs[1]);

@@ -177,7 +177,7 @@ public class PurchaseScreenTests : SceneTest
 
         portal.portalEntrys[1].gameObject.SendMessage("OnClick");
         Assert.Equal(1, portal.currentSelect);
-        Assert.True(portal.portalEntrys[0].gameObject.active);
+        Assert.False(portal.portalEntrys[0].gameObject.active);
         Assert.Equal(new[] { "normal", "selected", "inactive" }, System.Array.ConvertAll(portal.portalEntrys, e => e.imgBackground.spriteName));
         portal.portalEntrys[2].gameObject.SendMessage("OnClick");
         Assert.Equal(1, portal.currentSelect);

@@ -162,6 +162,14 @@ public class UiPiecesTests : SceneTest
         Assert.Equal(1, list.page);
         Frames(40);
         Assert.Equal(-150f, list.items[4].transform.position.x, 2);
+
+        // Shown items end inside page 0, so the swipe on finds no next page.
+        for (int i = 3; i < 8; i++) list.items[i].gameObject.SetActive(false);
+        Drag(list, 0f);
+        UICamera.currentTouch = new UICamera.MouseOrTouch { totalDelta = new Vector2(-80, 0) };
+        Drag(list, -30f);
+        UICamera.currentTouch = null;
+        Assert.Equal(0, list.page);
     }
 
     [Fact]
