@@ -25,6 +25,11 @@ public class AABB
         MaxZ = maxZ;
     }
 
+    public bool Contains(Vector3 point)
+    {
+        return point.x >= MinX && point.x <= MaxX && point.y >= MinY && point.y <= MaxY && point.z >= MinZ && point.z <= MaxZ;
+    }
+
     public Vector3 center
     {
         get { return new Vector3((MinX + MaxX) * 0.5f, (MinY + MaxY) * 0.5f, (MinZ + MaxZ) * 0.5f); }

@@ -1,8 +1,7 @@
 /// <summary>
-/// The player: a living entity with a height and a skill level.
+/// The player: a living entity with a skill level; its box is Height tall.
 /// </summary>
 public class EntityPlayer : EntityLiving
 {
-    public float Height = 1.8f;
     public SkillManager skillManager = new SkillManager();
 }

@@ -42,6 +42,11 @@ namespace UnityEngine
                 if (b.running && b.started) Call(b, "Update");
         }
 
+        internal static void Forget(GameObject go)
+        {
+            behaviours.RemoveAll(b => b.gameObject == go);
+        }
+
         internal static void Refresh(GameObject go)
         {
             if (suspended > 0) return;

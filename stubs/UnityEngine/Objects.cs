@@ -11,6 +11,16 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
+        /// <summary>Takes a game object out of the scene: its behaviours are disabled and leave the
+        /// player loop, and it leaves its parent.</summary>
+        public static void Destroy(Object obj)
+        {
+            GameObject go = (GameObject)obj;
+            go.SetActive(false);
+            go.transform.parent = null;
+            Engine.Forget(go);
+        }
+
         /// <summary>A deep copy of the object's GameObject tree: references inside the tree point
         /// at the copies, references outside it stay as they are.</summary>
         public static T Instantiate<T>(T original) where T : Object

@@ -4,30 +4,35 @@ using Xunit;
 
 public class AnimalTests : SceneTest
 {
-    World world = NewWorld();
-    EntityLiving entity = Make<EntityLiving>("wolf");
+    World world;
+    EntityLiving entity;
     BevInputData input;
 
     public AnimalTests()
     {
+        world = NewWorld();
+        entity = Make<EntityLiving>("wolf");
         Make<AudioManager>("audio").gameObject.AddComponent<AudioSource>();
         Make<ProjectileFactory>("projectiles");
         Make<DayNightCycleController>("dayNight");
         entity.animationController.animation = entity.gameObject.AddComponent<Animation>();
         entity.transform.position = new Vector3(16, 64, 16);
-        entity.aabb = AABB.NewAABB(15.7f, 64, 15.7f, 16.3f, 65, 16.3f);
         world.player.transform.position = new Vector3(21, 64, 16);
-        for (int x = 0; x < 64; x += 16)
-            for (int z = 0; z < 64; z += 16) world.map.SetBlockType(x, 0, z, BlockType.BedRock);
+        for (int x = 0; x < 64; x++)
+            for (int z = 0; z < 64; z++) world.map.SetBlockType(x, 63, z, BlockType.BedRock);
         input = new BevInputData { entity = entity, entityPlayer = world.player, deltaTime = 0.1f, moveToTargetRange = new Vector2(3, 15), attackRadius = 10 };
         Frames(10);
     }
 
-    /// <summary>Ticks the node while it is eligible, up to the limit; how many ticks ran.</summary>
-    int Run(BevNode node, int limit = 100)
+    /// <summary>Ticks the node while it is eligible, up to the limit, with a frame after each tick
+    /// when asked; how many ticks ran.</summary>
+    int Run(BevNode node, int limit = 100, bool frames = false)
     {
         for (int i = 1; i <= limit; i++)
+        {
             if (!node.Evaluate(input) || node.Tick(input, null) == BevRunningStatus.k_BRS_Finish) return i;
+            if (frames) Frames(1);
+        }
         return limit;
     }
 
@@ -58,6 +63,30 @@ public class AnimalTests : SceneTest
         Assert.True(node.Evaluate(input));
         entity.isTamed = true;
         Assert.False(node.Evaluate(input));
+    }
+
+    [Fact]
+    public void AChasingWolfWalksTheGroundTillAWallStopsItAndItsPanicHopLands()
+    {
+        world.player.transform.position = new Vector3(26, 64, 16);
+        entity.transform.position = new Vector3(16, 65.3f, 16);
+        AnimalBehavior_MoveToTarget chase = new AnimalBehavior_MoveToTarget(null, world.player);
+        Run(chase, 10, true);
+        Assert.Equal(18f, entity.pos.x, 3);
+        Assert.Equal(64f, entity.pos.y, 3);
+        for (int z = 14; z < 19; z++) world.map.SetBlockType(20, 64, z, BlockType.Stone);
+        Run(chase, 20, true);
+        Assert.InRange(entity.aabb.MaxX, 19.8f, 20f);
+        Assert.Equal(0f, entity.velocity.x);
+
+        input.isHited = true;
+        AnimalBehavior_Panic panic = new AnimalBehavior_Panic(null);
+        panic.Tick(input, null);
+        Frames(3);
+        Assert.True(entity.pos.y > 64.5f);
+        Run(panic, 100, true);
+        Assert.Equal(64f, entity.pos.y, 3);
+        Assert.True(entity.pos.x < 17);
     }
 
     [Fact]
@@ -114,8 +143,8 @@ public class AnimalTests : SceneTest
         AnimalBehavior_EscapeForSunLight node = new AnimalBehavior_EscapeForSunLight(null);
         Assert.Equal(BevRunningStatus.k_BRS_Executing, node.Tick(input, null));
         Assert.Equal(-entity.moveSpeed, entity.velocity.x, 3);
-        world.player.transform.position = new Vector3(-80, 64, 16);
-        Assert.Equal(BevRunningStatus.k_BRS_Finish, node.Tick(input, null));
+        Run(node, 100, true);
+        Assert.InRange(entity.pos.x, 7.5f, 8f);
         Assert.False(entity.gameObject.active);
 
         Assert.True(node.Evaluate(input));
@@ -165,6 +194,27 @@ public class AnimalTests : SceneTest
         Assert.True(poison.velocity.y < 0);
         Frames(21);
         Assert.All(nodes, node => Assert.True(node.Evaluate(input)));
+    }
+
+    [Fact]
+    public void AHagsShotStartsAtTheHagAndHurtsThePlayerOnceAndAShotIntoTheGroundIsGone()
+    {
+        entity.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
+        Frames(11);
+        Run(new AnimalBehavior_MagicAttackTarget(null, world.player, 0.3f, 2f));
+        Projectile shot = Assert.Single(ProjectileFactory.instance.projectiles);
+        Assert.Equal(new Vector3(16, 64.9f, 16), shot.transform.position);
+        Frames(20);
+        Assert.Equal(19f, world.player.health);
+        Assert.Empty(ProjectileFactory.instance.projectiles);
+        Assert.False(shot.gameObject.active);
+
+        Quaternion down = Quaternion.LookRotation(new Vector3(0, -1, 0));
+        shot = ProjectileFactory.instance.Create(ProjectileType.HagMagic, new Vector3(21, 67, 20), down, down, 6f, 1f, Entity.CollideLayer.Player, entity.pos, 0);
+        Frames(10);
+        Assert.Empty(ProjectileFactory.instance.projectiles);
+        Assert.InRange(shot.transform.position.y, 63f, 64f);
+        Assert.Equal(19f, world.player.health);
     }
 
     [Fact]

@@ -48,7 +48,8 @@ public class WorldPathTests : SceneTest
     {
         Fill(8, 8, 64, 65, 0, 9, BlockType.Stone);
         EntityLiving entity = Make<EntityLiving>();
-        entity.aabb = AABB.NewAABB(12.3f, 63.6f, 4.2f, 12.9f, 65.4f, 4.8f);
+        entity.transform.position = new Vector3(12.6f, 64, 4.5f);
+        Frames(1);
 
         PathPoint reached = new PathFinder().CreateEntityPathTo(entity, 4, 64, 4, 32f);
 
