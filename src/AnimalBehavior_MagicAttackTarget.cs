@@ -78,7 +78,8 @@ public class AnimalBehavior_MagicAttackTarget : BehaviorTree.BevNodeTerminal
 		}
 
         direction.y = 0;
-        entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), bevInput.deltaTime * 5.0f);
+        if (direction != Vector3.zero)
+            entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), bevInput.deltaTime * 5.0f);
 
 		return BehaviorTree.BevRunningStatus.k_BRS_Executing;
 	}

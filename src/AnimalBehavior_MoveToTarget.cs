@@ -41,14 +41,16 @@ public class AnimalBehavior_MoveToTarget : BehaviorTree.BevNodeTerminal
 
         direction = bevInput.entityPlayer.pos - entity.pos;
         // Flattened so the creature neither pitches nor loses horizontal speed when the player is
-        // above or below it. If it stands on the player's x and z, the direction is zero.
+        // above or below it. If it stands on the player's x and z, the direction is zero and it keeps
+        // its facing.
         direction.y = 0.0f;
         direction.Normalize();
 
         entity.velocity.x = direction.x * entity.moveSpeed;
         entity.velocity.z = direction.z * entity.moveSpeed;
 
-        entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), fDeltaTime * entity.rotateSpeed);
+        if (direction != Vector3.zero)
+            entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), fDeltaTime * entity.rotateSpeed);
 
         return BehaviorTree.BevRunningStatus.k_BRS_Executing;
     }

@@ -104,7 +104,8 @@ public class AnimalBehavior_SpiderMagicAttack : BehaviorTree.BevNodeTerminal
         direction = bevInput.entityPlayer.pos - entity.pos;
         // Only the yaw follows the player; the shot itself keeps the vertical aim.
         direction.y = 0;
-        entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), bevInput.deltaTime * 5.0f);
+        if (direction != Vector3.zero)
+            entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, Quaternion.LookRotation(direction), bevInput.deltaTime * 5.0f);
 
         return BehaviorTree.BevRunningStatus.k_BRS_Executing;
     }

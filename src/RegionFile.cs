@@ -65,7 +65,8 @@ public class RegionFile
 			long padding = (fileStream.Length & 2047L);
 			if (padding != 0L)
 			{
-				for (long padIndex = 0; padIndex < (fileStream.Length & 2047L); padIndex += 1L)
+				fileStream.Seek(0L, SeekOrigin.End);
+				for (long padIndex = padding; padIndex < 2048L; padIndex += 1L)
 				{
 					fileStream.WriteByte(0);
 				}
@@ -104,6 +105,7 @@ public class RegionFile
 		catch (Exception ex)
 		{            
             Debug.LogWarning(ex.Message);
+            throw;
 		}
 	}
     static byte[] emptySector = new byte[SECTOR_BYTES];
@@ -250,8 +252,8 @@ public class RegionFile
 			// The 4-byte header is included. A length of 100 needs 1 sector. A length of 2044
 			// gives 2048 / 2048 + 1 = 2 sectors, so exact multiples get one spare sector.
 			int sectorsNeeded = (length + CHUNK_HEADER_SIZE) / SECTOR_BYTES + 1;
-			// Chunks that are too large are dropped without any write.
-			if (sectorsNeeded > SECTOR_INTS)
+			// Chunks too large for the 8-bit sector count are dropped without any write.
+			if (sectorsNeeded > 255)
 			{
 				return;
 			}

@@ -18,7 +18,7 @@ namespace AStar3D {
 		public int visitFlag; //  1: can visit,  -1: already added to closetable,  0:obstacle  2:In open table
 		
 		public bool isObstacle(){
-			return visitFlag != 0;
+			return visitFlag == 0;
 		}
 		
 		public bool canVisited(){

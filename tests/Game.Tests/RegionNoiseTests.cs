@@ -39,13 +39,16 @@ public class RegionNoiseTests : SceneTest
         Assert.Null(Read(region, 2, 3));
         Assert.Equal(Data(100, 1), Read(region, 3, 2));
         region.Close();
+        using (FileStream file = File.Open(path, FileMode.Append)) file.Write(new byte[300], 0, 300);
 
         region = new RegionFile(path);
+        Assert.Equal(Data(100, 1), Read(region, 3, 2));
         Assert.True(region.IsChunkSaved(31, 31));
         Assert.Equal(Data(5000, 2), Read(region, 31, 31));
         Assert.Null(Read(region, 32, 0));
         Assert.Null(Read(region, 0, -1));
         region.Close();
+        Assert.Equal(0, new FileInfo(path).Length % 2048);
     }
 
     [Fact]

@@ -146,5 +146,7 @@ public class WorldPathTests : SceneTest
         List<AStar3D.Node3D> path3 = finder3.findPath(0, 0, 0, 2, 0, 0);
         Assert.Equal(7, path3.Count);
         Assert.Equal(2, path3[3].z);
+        Assert.True(finder3.grid[1, 0, 0].isObstacle());
+        Assert.False(path3[0].isObstacle());
     }
 }
