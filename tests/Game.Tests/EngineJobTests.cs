@@ -59,7 +59,7 @@ public class EngineJobTests : SceneTest
         tm.Stop();
         Frames(10);
         Assert.Equal(time, tm.time);
-        Assert.Equal(real + 1f, tm.realtime, 3);
+        Assert.Equal(real + 1f, tm.realtime, 0.001f);
         tm.Resume();
         Frames(5);
         Assert.Equal(time + 0.5f, tm.time, 3);

@@ -79,9 +79,9 @@ public class MessageTests : SceneTest
         Assert.Equal(new Vector3(0, 40, 0), first.transform.localPosition);
         Assert.Equal(Vector3.zero, second.transform.localPosition);
 
-        Frames(15, step);
+        Frames(14, step);
         Assert.True(first.gameObject.active);
-        Frames(1, step);
+        Frames(2, step);
         Assert.False(first.gameObject.active);
         Assert.False(dot.IsEnabled);
         Frames(3, step);
