@@ -30,10 +30,7 @@ public class AABBPool
         {
             this.aabbArray[this.nextPoolIndex].SetAABB(minX, minY, minZ, maxX, maxY, maxZ);
         }
-        AABB[] array = this.aabbArray;
-        int num = this.nextPoolIndex;
-        this.nextPoolIndex = num + 1;
-        return array[num];
+        return this.aabbArray[this.nextPoolIndex++];
     }
 
     private int maxSize;
