@@ -51,7 +51,7 @@ public class RegionFile
           
             // A new file gets two zeroed sectors, 2 * 512 ints = 4096 bytes, which hold the whole
             // offset table.
-            if (fileStream.Length < 2048L)
+            if (fileStream.Length < SECTOR_BYTES)
             {
                 for (int headerInt = 0; headerInt < SECTOR_INTS; ++headerInt)
                 {
@@ -62,16 +62,16 @@ public class RegionFile
                     WriteInt(fileStream, 0);
                 }
             }
-			long padding = (fileStream.Length & 2047L);
+			long padding = fileStream.Length % SECTOR_BYTES;
 			if (padding != 0L)
 			{
 				fileStream.Seek(0L, SeekOrigin.End);
-				for (long padIndex = padding; padIndex < 2048L; padIndex += 1L)
+				for (long padIndex = padding; padIndex < SECTOR_BYTES; padIndex++)
 				{
 					fileStream.WriteByte(0);
 				}
 			}
-			int sectorCount = (int)(fileStream.Length / 2048L);
+			int sectorCount = (int)(fileStream.Length / SECTOR_BYTES);
 			sectorFree = new List<bool>(sectorCount);
 			for (int i = 0; i < sectorCount; i++)
 			{
@@ -165,7 +165,7 @@ public class RegionFile
 	 /// <summary>
 	 /// Updates both the in-memory table and the file header straight away.
 	 /// </summary>
-	 void SetOfffset(int x, int z, int offset)
+	 void SetOffset(int x, int z, int offset)
 	{
 		int index = GetIndex(x, z);
 		offsets[index] = offset;
@@ -226,7 +226,7 @@ public class RegionFile
 			// The stored length must fit inside the sectors allocated to this chunk.
 			if (length > SECTOR_BYTES * sectorCount)
 			{
-				Debugln("READ", x, z, string.Concat(new object[]{"invalid length: ", length, " > 4096 * ", sectorCount}));
+				Debugln("READ", x, z, "invalid length: " + length + " > 4096 * " + sectorCount);
 				return null;
 			}
 			byte[] data = new byte[length];
@@ -246,9 +246,9 @@ public class RegionFile
 	{   
 		try
 		{
-			int offest = GetOffset(x, z);
-			int sectorNum = offest >> 8;
-			int sectorCount = offest & 255;
+			int offset = GetOffset(x, z);
+			int sectorNum = offset >> 8;
+			int sectorCount = offset & 255;
 			// The 4-byte header is included. A length of 100 needs 1 sector. A length of 2044
 			// gives 2048 / 2048 + 1 = 2 sectors, so exact multiples get one spare sector.
 			int sectorsNeeded = (length + CHUNK_HEADER_SIZE) / SECTOR_BYTES + 1;
@@ -305,7 +305,7 @@ public class RegionFile
 				if (freeRun >= sectorsNeeded)
 				{
 					sectorNum = freeStart;
-					SetOfffset(x, z, sectorNum << 8 | sectorsNeeded);
+					SetOffset(x, z, sectorNum << 8 | sectorsNeeded);
 					for (int j = 0; j < sectorsNeeded; j++)
 					{
 						sectorFree[sectorNum + j] = false;
@@ -324,7 +324,7 @@ public class RegionFile
 						sectorFree.Add(false);
 					}
 					Write(sectorNum, data, length);
-					SetOfffset(x, z, sectorNum << 8 | sectorsNeeded);
+					SetOffset(x, z, sectorNum << 8 | sectorsNeeded);
 				}
 			}
 		}
@@ -343,11 +343,11 @@ public class RegionFile
 	}
 	private void DebugRegionFile(string mode, int x, int z, string s)
 	{
-		DebugRegionFile(string.Concat(new object[]{"REGION ", mode, " ", fileName, "[", x, ",", z, "] = ", s}));
+		DebugRegionFile("REGION " + mode + " " + fileName + "[" + x + "," + z + "] = " + s);
 	}
 	private void DebugRegionFile(string mode, int x, int z, int count, string s)
 	{
-		DebugRegionFile(string.Concat(new object[]{"REGION ", mode, " ", fileName, "[", x, ",", z, "] ", count, "B = ", s}));
+		DebugRegionFile("REGION " + mode + " " + fileName + "[" + x + "," + z + "] " + count + "B = " + s);
 	}
 	private void Debugln(string mode, int x, int z, string s)
 	{
