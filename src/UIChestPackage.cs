@@ -42,9 +42,9 @@ public class UIChestPackage : MonoBehaviour {
     }
 
     private void SetItemPos(Transform trans, int index) {
-        int x = index / itemCountX;
-        int y = index % itemCountX;
-        trans.localPosition = this.firstItemPos.localPosition + new Vector3(y * itemPosOffset.x, x * itemPosOffset.y, trans.localPosition.z);
+        int row = index / itemCountX;
+        int column = index % itemCountX;
+        trans.localPosition = this.firstItemPos.localPosition + new Vector3(column * itemPosOffset.x, row * itemPosOffset.y, trans.localPosition.z);
     }
 
     public void Show(ItemPackage itemPackage) {
@@ -114,16 +114,16 @@ public class UIChestPackage : MonoBehaviour {
         itemPackage.itemEntrys[currentSelect] = otherItemPackage.itemEntrys[otherPackage.currentSelect];
         otherItemPackage.itemEntrys[otherPackage.currentSelect] = tmp;
 
-        var id = itemPackage.itemEntrys[currentSelect];
+        var entry = itemPackage.itemEntrys[currentSelect];
 
         if (this == uiChest.uiChestPlayerPackage) {
-            if (id != null && id.id >= 0)
-                itemPackage.AddItemCount(id.id, id.count);
+            if (entry != null && entry.id >= 0)
+                itemPackage.AddItemCount(entry.id, entry.count);
             if (tmp != null && tmp.id >= 0)
                 itemPackage.RemoveItemCount(tmp.id, tmp.count);
         } else {
-            if (id != null && id.id >= 0)
-                otherItemPackage.RemoveItemCount(id.id, id.count);
+            if (entry != null && entry.id >= 0)
+                otherItemPackage.RemoveItemCount(entry.id, entry.count);
             if (tmp != null && tmp.id >= 0)
                 otherItemPackage.AddItemCount(tmp.id, tmp.count);
         }

@@ -66,9 +66,9 @@ public class UIShopPackage : MonoBehaviour
     {
         // Row-major layout. With itemCountX 10, index 23 sits at row 2, column 3: firstItemPos
         // plus (3 * offset.x, 2 * offset.y).
-        int row = (int)(index / itemCountX);
-        int index2 = index % itemCountX;
-        trans.localPosition = firstItemPos.localPosition + new Vector3(index2 * itemPosOffset.x, row * itemPosOffset.y, trans.localPosition.z);
+        int row = index / itemCountX;
+        int column = index % itemCountX;
+        trans.localPosition = firstItemPos.localPosition + new Vector3(column * itemPosOffset.x, row * itemPosOffset.y, trans.localPosition.z);
     }
 
     public void Show()
@@ -108,20 +108,20 @@ public class UIShopPackage : MonoBehaviour
             ClearSelect();
             return;
         }
-        int temp = currentSelect;
+        int old = currentSelect;
         currentSelect = i;
 
         // Clicking the slot that is already selected deselects it and clears the sell item.
-        if (temp == currentSelect)
+        if (old == currentSelect)
         {
             ClearSelect();
             uiShop.ClearSellItem();
             return;
         }
         
-        if (temp >= 0)
+        if (old >= 0)
         {
-            itemEntrys[temp].SetUnselected();
+            itemEntrys[old].SetUnselected();
         }
         itemEntrys[currentSelect].SetSelected();
 
@@ -159,7 +159,7 @@ public class UIShopPackage : MonoBehaviour
                 if (entry.maxDurability > 0 && entry.maxDurability != entry.durability)
                 {
                     itemEntrys[i].durabilityBar.Show();
-                    itemEntrys[i].durabilityBar.SetDurability((float)entry.durability / (float)entry.maxDurability);
+                    itemEntrys[i].durabilityBar.SetDurability((float)entry.durability / entry.maxDurability);
                 }
                 else
                 {
