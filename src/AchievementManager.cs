@@ -12,7 +12,7 @@ public class AchievementManager
         // other id throws IndexOutOfRangeException.
         this.craftItemAmountArray = new int[1024];
         this.breakedBlockAmountArray = new int[256];
-        this.killAmountArray = new int[19];
+        this.killAmountArray = new int[(int)AnimalType.NULL_END];
     }
 
     public void AddKillCount(int id, int count = 1)

@@ -22,7 +22,7 @@ public class UIAchievementEntry : UnityEngine.MonoBehaviour {
         txtName.text = achievement.name;
         description.text = achievement.GetDescription();
 
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < Achievement.MAX_LEVEL; i++) {
             // Stars before the current level are lit, and the current level's star lights once it
             // is complete, so three stars show only at level 3.
             if (i < achievement.Level || (i == achievement.Level && achievement.CheckComplete())) {
@@ -36,7 +36,7 @@ public class UIAchievementEntry : UnityEngine.MonoBehaviour {
 
         // Level 3 is treated as fully finished: progress and reward are hidden and the finished
         // mark is shown.
-        if (achievement.Level < 3) {
+        if (achievement.Level < Achievement.MAX_LEVEL) {
             progressSlider.value = achievement.GetProgress();
             txtProgress.text = achievement.GetProgressStr();
 
