@@ -194,46 +194,46 @@ public class ErosionNoise
         int nX = chunkX;
         int nZ = chunkZ;
         int dir = 0;
-        if (chunkX == 3 - 1)
+        if (chunkX == 2)
         {
             dir = 7;
             nZ = chunkZ - 1;
         }
-        else if (chunkX == 3 + 2)
+        else if (chunkX == 5)
         {
             dir = 3;
             nZ = chunkZ + 1;
         }
 
-        if (chunkZ == 3 - 1)
+        if (chunkZ == 2)
         {
             dir = 5;
             nX = chunkX + 1;
         }
-        else if (chunkZ == 3 + 2)
+        else if (chunkZ == 5)
         {
             dir = 1;
             nX = chunkX - 1;
         }
-        if (chunkX == 2 && chunkZ == 3 - 1)
+        if (chunkX == 2 && chunkZ == 2)
         {
             dir = 6;
-            nZ = 3 - 1;
+            nZ = 2;
         }
-        else if (chunkX == 2 && chunkZ == 3 + 2)
+        else if (chunkX == 2 && chunkZ == 5)
         {
             dir = 0;
             nX = 2;
         }
-        else if (chunkX == 3 + 2 && chunkZ == 3 - 1)
+        else if (chunkX == 5 && chunkZ == 2)
         {
             dir = 4;
-            nX = 3 + 2;
+            nX = 5;
         }
-        else if (chunkX == 3 + 2 && chunkZ == 3 + 2)
+        else if (chunkX == 5 && chunkZ == 5)
         {
             dir = 2;
-            nZ = 3 + 2;
+            nZ = 5;
         }
 
         System.Random neighbourRandom = new System.Random(nX ^ nZ ^ MonoInstance<World>.instance.bossStageSeed);
