@@ -232,10 +232,10 @@ public class PathFinder
         }
 
         int lowestLiftY = -1;
-        int d = GetCollideType(entity, x, y + 1, z, localBounds);
+        int upCollideType = GetCollideType(entity, x, y + 1, z, localBounds);
         if (isUpClear)
         {
-            if (d == 0)
+            if (upCollideType == 0)
             {
                 if (collideType == 1)
                 {
